@@ -22,6 +22,14 @@ public class MouseClickReceiver : MonoBehaviour {
   private System.Action<int> itsMouseHoldSignal;
 
   private bool isUseDelegate;
+
+  /// <summary>
+  /// Values of itsTargetType, which the dispatcher also hands on as the cursor index.
+  /// </summary>
+  public static class enumListenedMouseEvents {
+    public const int TYPE_NON = 0;  // nothing to click: cursor 0
+    public const int TYPE_LMC = 1;  // listens for a left click: cursor 1
+  }
   //================================================================
 
   //---------------------------------
