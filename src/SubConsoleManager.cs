@@ -117,6 +117,7 @@ public class SubConsoleManager : MonoBehaviour {
     }
     if (0 <= itsCurrentPlayer) {
       itsPlayerPanelImage[itsCurrentPlayer].color = itsNormalColor;
+      itsCurrentPlayer = -1;
     }
   }
 
