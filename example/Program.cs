@@ -234,7 +234,8 @@ public static class Program
             if (theWords[0] == "choose") {
                theDropdown.value = int.Parse(theWords[2]);
                theDropdown.Hide();
-               Run(1);
+               // The list goes at the end of a frame, and its guard with the next one.
+               Run(2);
             }
          }
          break;

@@ -33,8 +33,7 @@ public static class GameRun
    /// What the show command printed, the first show being 0.
    /// </summary>
    public static string Show(string theOutput, int theIndex) {
-      string theBlock = theOutput.Split("> show\n")[theIndex + 1];
-      return(theBlock.Substring(0, theBlock.IndexOf("\nwindow ") + 1));
+      return(theOutput.Split("> show\n")[theIndex + 1].Split("\n> ")[0]);
    }
 
    /// <summary>
