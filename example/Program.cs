@@ -228,7 +228,7 @@ public static class Program
          break;
       case "open":
       case "choose":
-         if (Usable(theWords[1]) is Dropdown theDropdown) {
+         if (Usable(theWords[1]) is Dropdown theDropdown && (theWords[0] == "open" || int.Parse(theWords[2]) < theDropdown.options.Count)) {
             theDropdown.Show();
             Run(1);
             if (theWords[0] == "choose") {
