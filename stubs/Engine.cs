@@ -90,7 +90,7 @@ namespace UnityEngine
          StopCoroutines();
       }
 
-      public static void Say(string theLine) {
+      internal static void Say(string theLine) {
          System.Console.WriteLine(Time.time.ToString("0.00") + " " + theLine);
       }
 

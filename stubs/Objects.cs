@@ -60,7 +60,6 @@ namespace UnityEngine
          Engine.itsObjects.Add(this);
       }
 
-      public bool activeSelf => itsActive;
       public bool activeInHierarchy => itsActive && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
       public T AddComponent<T>() where T : Component, new() {
@@ -91,9 +90,12 @@ namespace UnityEngine
          }
       }
 
-      public void SendMessage(string theMethodName, object theValue, SendMessageOptions theOptions) {
+      /// <summary>
+      /// Calls the named method on every component, with the value where it takes one.
+      /// </summary>
+      internal void Send(string theMethodName, object theValue, bool hasValue) {
          foreach (Component theComponent in itsComponents.ToArray()) {
-            Engine.Call(theComponent, theMethodName, theValue, true);
+            Engine.Call(theComponent, theMethodName, theValue, hasValue);
          }
       }
    }
@@ -113,13 +115,11 @@ namespace UnityEngine
       }
 
       public void SendMessage(string theMethodName, SendMessageOptions theOptions) {
-         foreach (Component theComponent in gameObject.itsComponents.ToArray()) {
-            Engine.Call(theComponent, theMethodName, null, false);
-         }
+         gameObject.Send(theMethodName, null, false);
       }
 
       public void SendMessage(string theMethodName, object theValue, SendMessageOptions theOptions) {
-         gameObject.SendMessage(theMethodName, theValue, theOptions);
+         gameObject.Send(theMethodName, theValue, true);
       }
 
       /// <summary>
