@@ -287,22 +287,22 @@ public static class Program
    private static void Show() {
       foreach (GameObject theObject in Engine.Objects.Where(theFound => theFound.activeInHierarchy).ToList()) {
          var theLine = new List<string>();
-         if (theObject.GetComponent<SpriteRenderer>() is SpriteRenderer theRenderer && theRenderer) {
+         if (theObject.GetComponent<SpriteRenderer>() is SpriteRenderer theRenderer) {
             theLine.Add("sprite=" + Name(theRenderer.sprite));
          }
-         if (theObject.GetComponent<Image>() is Image theImage && theImage) {
+         if (theObject.GetComponent<Image>() is Image theImage) {
             theLine.Add("image=" + Name(theImage.sprite) + " color=" + theImage.color);
          }
-         if (theObject.GetComponent<Text>() is Text theText && theText) {
+         if (theObject.GetComponent<Text>() is Text theText) {
             theLine.Add("text=\"" + theText.text.Replace("\n", "\\n") + "\"");
          }
-         if (theObject.GetComponent<Selectable>() is Selectable theControl && theControl) {
+         if (theObject.GetComponent<Selectable>() is Selectable theControl) {
             theLine.Add("interactable=" + theControl.interactable);
          }
-         if (theObject.GetComponent<Dropdown>() is Dropdown theDropdown && theDropdown) {
+         if (theObject.GetComponent<Dropdown>() is Dropdown theDropdown) {
             theLine.Add("value=" + theDropdown.value + " options=" + string.Join("|", theDropdown.options.Select(theOption => theOption.text)));
          }
-         if (theObject.GetComponent<Slider>() is Slider theSlider && theSlider) {
+         if (theObject.GetComponent<Slider>() is Slider theSlider) {
             theLine.Add("value=" + theSlider.value);
          }
          if (theLine.Count > 0) {

@@ -82,12 +82,14 @@ namespace UnityEngine
                Step(theRoutine);
             }
          }
-         foreach (GameObject theObject in itsDestroyList.OfType<GameObject>()) {
-            theObject.transform.parent?.itsChildren.Remove(theObject.transform);
-            Destroyed(theObject);
+         if (itsDestroyList.Count > 0) {
+            foreach (GameObject theObject in itsDestroyList.OfType<GameObject>()) {
+               theObject.transform.parent?.itsChildren.Remove(theObject.transform);
+               Destroyed(theObject);
+            }
+            itsDestroyList.Clear();
+            StopCoroutines();
          }
-         itsDestroyList.Clear();
-         StopCoroutines();
       }
 
       internal static void Say(string theLine) {
