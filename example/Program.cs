@@ -202,9 +202,25 @@ public static class Program
       return(theDropdown);
    }
 
+   /// <summary>
+   /// The words that each command needs after its own: a name (S), a whole number (I) or a number (F).
+   /// </summary>
+   private static readonly Dictionary<string, string> itsForms = new Dictionary<string, string> {
+      ["wait"] = "F", ["move"] = "FF", ["click"] = "FFI", ["press"] = "S", ["open"] = "S", ["choose"] = "SI", ["slide"] = "SF", ["resize"] = "II", ["show"] = ""
+   };
+
+   /// <summary>
+   /// Whether the command has the words it needs; click's button may be left out.
+   /// </summary>
+   private static bool IsWellFormed(string[] theWords) {
+      string theForm = theWords.Length > 0 ? itsForms.GetValueOrDefault(theWords[0], "") : "";
+      return(theForm.Select((theKind, ix) => ix + 1 >= theWords.Length ? theWords[0] == "click" && ix == 2
+         : theKind == 'S' || (theKind == 'I' ? int.TryParse(theWords[ix + 1], out _) : float.TryParse(theWords[ix + 1], out _))).All(isGood => isGood));
+   }
+
    private static void Command(string[] theWords) {
       System.Console.WriteLine("> " + string.Join(" ", theWords));
-      switch (theWords.FirstOrDefault()) {
+      switch (IsWellFormed(theWords) ? theWords.FirstOrDefault() : null) {
       case "wait":
          Run((int)System.Math.Round(float.Parse(theWords[1]) * 60f));
          break;
