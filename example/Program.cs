@@ -203,10 +203,10 @@ public static class Program
    }
 
    /// <summary>
-   /// The words that each command needs after its own: a name (S), a whole number (I) or a number (F).
+   /// The words that each command needs after its own: a name (S), a whole number (I), a mouse button 0 to 2 (B) or a number (F).
    /// </summary>
    private static readonly Dictionary<string, string> itsForms = new Dictionary<string, string> {
-      ["wait"] = "F", ["move"] = "FF", ["click"] = "FFI", ["press"] = "S", ["open"] = "S", ["choose"] = "SI", ["slide"] = "SF", ["resize"] = "II", ["show"] = ""
+      ["wait"] = "F", ["move"] = "FF", ["click"] = "FFB", ["press"] = "S", ["open"] = "S", ["choose"] = "SI", ["slide"] = "SF", ["resize"] = "II", ["show"] = ""
    };
 
    /// <summary>
@@ -215,7 +215,8 @@ public static class Program
    private static bool IsWellFormed(string[] theWords) {
       string theForm = theWords.Length > 0 ? itsForms.GetValueOrDefault(theWords[0], "") : "";
       return(theForm.Select((theKind, ix) => ix + 1 >= theWords.Length ? theWords[0] == "click" && ix == 2
-         : theKind == 'S' || (theKind == 'I' ? int.TryParse(theWords[ix + 1], out _) : float.TryParse(theWords[ix + 1], out _))).All(isGood => isGood));
+         : theKind == 'S' || (theKind == 'F' ? float.TryParse(theWords[ix + 1], out _)
+         : int.TryParse(theWords[ix + 1], out int theWhole) && (theKind == 'I' || theWhole is >= 0 and <= 2))).All(isGood => isGood));
    }
 
    private static void Command(string[] theWords) {
@@ -244,7 +245,7 @@ public static class Program
          break;
       case "open":
       case "choose":
-         if (Usable(theWords[1]) is Dropdown theDropdown && (theWords[0] == "open" || int.Parse(theWords[2]) < theDropdown.options.Count)) {
+         if (Usable(theWords[1]) is Dropdown theDropdown && (theWords[0] == "open" || int.Parse(theWords[2]) is int theChoice && theChoice >= 0 && theChoice < theDropdown.options.Count)) {
             theDropdown.Show();
             Run(1);
             if (theWords[0] == "choose") {
