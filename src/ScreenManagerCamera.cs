@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,10 +8,9 @@ using UnityEngine;
 public class ScreenManagerCamera : MonoBehaviour
 {
     /// <summary>
-    /// Fixed capacity: an eleventh instance overflows in Awake. Instances are never removed.
+    /// Every awake instance; each one leaves it when it is destroyed.
     /// </summary>
-    static ScreenManagerCamera[]	itsInstances = new ScreenManagerCamera [10];
-    static int						itsInstanceCount = 0;
+    static List<ScreenManagerCamera>	itsInstances = new List<ScreenManagerCamera> ();
 
     Camera	itsCamera;
     Rect	itsCameraRect;
@@ -22,11 +22,15 @@ public class ScreenManagerCamera : MonoBehaviour
 
     void Awake ()
     {
-        itsInstances [itsInstanceCount] = this;	// Awakeで登録しないと、Startの実行タイミングが不定になるので、Awakeに変更
-        itsInstanceCount++;
+        itsInstances.Add (this);	// Awakeで登録しないと、Startの実行タイミングが不定になるので、Awakeに変更
         itsCamera = GetComponent <Camera> ();
         itsCameraRect = itsCamera.rect;
         itsBaseRect = itsCameraRect;
+    }
+
+    void OnDestroy ()
+    {
+        itsInstances.Remove (this);
     }
 
     void Start ()
@@ -43,8 +47,8 @@ public class ScreenManagerCamera : MonoBehaviour
 
     public static void ChangeAllAspect (float theScale)
     {
-        if (0 < itsInstanceCount) {
-            for (int aCount = 0; aCount < itsInstanceCount; aCount++) {
+        if (0 < itsInstances.Count) {
+            for (int aCount = 0; aCount < itsInstances.Count; aCount++) {
                 itsInstances [aCount].ChangeAspect (theScale);
             }
         }

@@ -195,7 +195,13 @@ namespace UnityEngine
          }
       }
 
+      /// <summary>
+      /// OnDestroy of each behaviour that was woken, then the object and those below it are gone.
+      /// </summary>
       private static void Destroyed(GameObject theObject) {
+         foreach (MonoBehaviour theBehaviour in theObject.itsComponents.OfType<MonoBehaviour>().Where(theBehaviour => theBehaviour.isAwake)) {
+            Call(theBehaviour, "OnDestroy", null, false);
+         }
          theObject.isDestroyed = true;
          itsObjects.Remove(theObject);
          foreach (Transform theChild in theObject.transform.itsChildren) {
