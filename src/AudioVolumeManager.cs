@@ -64,7 +64,7 @@ public class AudioVolumeManager : MonoBehaviour {
   {
     /// convert thePosition (Log scale) to AudioListener.volume (linear scale) and set it.
 
-    AudioListener.volume = Mathf.Clamp01((Mathf.Pow(101.0f, (float)thePosition * 0.001f) - 1.0f) / 100.0f);
+    AudioListener.volume = Mathf.Clamp01((Mathf.Pow(101.0f, thePosition * 0.001f) - 1.0f) / 100.0f);
   }
 }
 

@@ -209,12 +209,7 @@ public class GameMasterController : MonoBehaviour
          if (aix <= bix) {
             bix += 1;
          }
-         ref int cell1 = ref itsShuffleTable[aix];
-         ref int cell2 = ref itsShuffleTable[bix];
-         int sv1 = itsShuffleTable[bix];
-         int sv2 = itsShuffleTable[aix];
-         cell1 = sv1;
-         cell2 = sv2;
+         (itsShuffleTable[aix], itsShuffleTable[bix]) = (itsShuffleTable[bix], itsShuffleTable[aix]);
       }
    }
    

@@ -55,7 +55,7 @@ public class MouseClickDispatcher : MonoBehaviour {
       // Points outside the camera viewport count as touching nothing.
       if (itsUnitRect.Contains(itsCamera.ScreenToViewportPoint(theMousePosition))) {
         theRaycastHit = Physics2D.Raycast
-          ((Vector2)itsCamera.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
+          (itsCamera.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
         if (theRaycastHit.collider) {
           theMouseClickReceiver = theRaycastHit.collider.GetComponent<MouseClickReceiver>();
         } else {
