@@ -17,7 +17,7 @@ public class GameCellController : MonoBehaviour
    private CardSpriteProvider itsSpriteProvider;
    private Sprite            itsBackSprite;
    private Sprite            itsFaceSprite;
-   private int itsSuite  = -1;
+   private int itsSuit   = -1;
    private int itsNumber = -1;
    private int itsCellIndex;
    private enumCellStatus itsStatus;
@@ -44,18 +44,18 @@ public class GameCellController : MonoBehaviour
       itsBackSprite     = itsSpriteProvider.GetCardBack();
    }
 
-   public void PlaceCard(int theSuite, int theNumber) {
-      itsSuite  = theSuite;
+   public void PlaceCard(int theSuit, int theNumber) {
+      itsSuit   = theSuit;
       itsNumber = theNumber;
       itsRenderer.sprite = itsBackSprite;
-      itsFaceSprite = itsSpriteProvider.GetCardFace(itsSuite, itsNumber);
+      itsFaceSprite = itsSpriteProvider.GetCardFace(itsSuit, itsNumber);
       // Only a face-down card listens for left clicks, which stops a card from being opened twice.
       itsReceiver.itsTargetType = MouseClickReceiver.enumListenedMouseEvents.TYPE_LMC;
       itsStatus = enumCellStatus.CLOSE;
    }
 
    public void RemoveCard() {
-      itsSuite  = -1;
+      itsSuit   = -1;
       itsNumber = -1;
       itsRenderer.sprite = null;
       itsFaceSprite = null;
@@ -103,7 +103,7 @@ public class GameCellController : MonoBehaviour
    public void CardTextureChanged() {
       itsBackSprite = itsSpriteProvider.GetCardBack();
       if (itsStatus != enumCellStatus.VAC) {
-         itsFaceSprite = itsSpriteProvider.GetCardFace(itsSuite, itsNumber);
+         itsFaceSprite = itsSpriteProvider.GetCardFace(itsSuit, itsNumber);
          itsRenderer.sprite = itsStatus == enumCellStatus.OPEN ? itsFaceSprite : itsBackSprite;
       }
    }

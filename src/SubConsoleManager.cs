@@ -42,20 +42,20 @@ public class SubConsoleManager : MonoBehaviour {
 
     // Each of the five seats is one decimal digit, seat 0 the most significant, stored as type +
     // 2. The default 14000 gives seat 0 type -1 and seat 1 type 2, with a count of 2.
-    int theDigit = PlayerPrefs.GetInt(itsPrefsKey, 14000);
+    int theDigits = PlayerPrefs.GetInt(itsPrefsKey, 14000);
     itsPlayerCount = 5;
     for (int inx = 4; 0 <= inx; --inx) {
-      int theDigit2 = theDigit % 10;
+      int theDigit = theDigits % 10;
       // Digits 1 to 6 are valid; any other digit marks the seat unused. Because the loop runs from
       // seat 4 down to 0, the count ends at the lowest unused seat, so any gap cuts off every seat
       // after it.
-      if (0 < theDigit2 && theDigit2 < 7) {
-        itsPlayerType[inx] = theDigit2 - 2;
+      if (0 < theDigit && theDigit < 7) {
+        itsPlayerType[inx] = theDigit - 2;
       } else {
         itsPlayerType[inx] = -1;
         itsPlayerCount = inx;
       }
-      theDigit /= 10;
+      theDigits /= 10;
     }
     // At least one seat is always active, even when digit 0 is invalid.
     if (itsPlayerCount == 0) {
@@ -185,14 +185,14 @@ public class SubConsoleManager : MonoBehaviour {
   {
     // Inverse of the decoding in Awake: e.g. count 3 with types 0, 2, 1 gives 24300. Unused seats
     // add 0, which Awake reads as the end of the list.
-    int theDigit = 0;
+    int theDigits = 0;
     for (int inx = 0; inx < 5; ++inx) {
-      theDigit *= 10;
+      theDigits *= 10;
       if (inx < itsPlayerCount) {
-        theDigit += itsPlayerType[inx] + 2;
+        theDigits += itsPlayerType[inx] + 2;
       }
     }
-    PlayerPrefs.SetInt(itsPrefsKey, theDigit);
+    PlayerPrefs.SetInt(itsPrefsKey, theDigits);
     // Started by name, so it can only be stopped by the same string.
     StartCoroutine("GameQuitSequence");
   }

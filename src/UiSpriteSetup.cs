@@ -22,9 +22,9 @@ public class UiSpriteSetup : MonoBehaviour {
 
   private void SetupSprites()
   {
-    CardSpriteProvider theCSP = GetComponent<CardSpriteProvider>();
-    Sprite [] theButtonTable = theCSP.GetUiButtonTable();
-    Sprite theJokerSprite = theCSP.GetCardFace(4, 0);
+    CardSpriteProvider theSpriteProvider = GetComponent<CardSpriteProvider>();
+    Sprite [] theButtonTable = theSpriteProvider.GetUiButtonTable();
+    Sprite theJokerSprite = theSpriteProvider.GetCardFace(4, 0);
 
     // Each button takes a block of sprites from the table starting at this offset: 0, 4, 8 and 12.
     UiSpriteUtil.SetupButtonS(itsMainConsole.Find("QuitButton"), theButtonTable, 0);
